@@ -38,7 +38,7 @@ public class GameCenter : MonoBehaviour
 		nLeaderBoardIds = new string[2];
 
 		nLeaderBoardIds[(int)GameCenterScore.Score] = "grp.Parking3DLimo.Score";
-		nLeaderBoardIds[(int)GameCenterScore.Star] = "grp.Parking3DLimo.Stars";
+		nLeaderBoardIds[(int)GameCenterScore.Stars] = "grp.Parking3DLimo.Stars";
 	}
 	
 	void OnAchievementsLoaded() {

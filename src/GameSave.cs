@@ -98,7 +98,7 @@ public class GameSave {
 
         // Arrays must exist before the foreign-save callback or loadGameData runs, since both
         // index into them.
-        mGameData.nLevelDatas         = new LevelData[(int)GameMode.ModeNUM, (int)CarMode.CarNum,10];
+        mGameData.nLevelDatas         = new LevelData[(int)GameMode.ModeNUM, (int)CarMode.ModeNUM,10];
         mGameData.nUnLockMode         = new bool[(int)GameMode.ModeNUM];
 
         
@@ -124,7 +124,7 @@ public class GameSave {
         }
 
         for(int a=0;a<(int)GameMode.ModeNUM;a++){
-            for(int b=0;b<(int)CarMode.CarNum;b++){
+            for(int b=0;b<(int)CarMode.ModeNUM;b++){
                 // Settings keys (sound, control, quality) are left untouched; only progress is
                 // reset.
                 for(int c=0;c<10;c++){
@@ -158,7 +158,7 @@ public class GameSave {
         mGameData.nUnLockMode[0] = true;
         CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool(GameDataKey.nOOModeUnLock+gamemodeInt, mGameData.nUnLockMode[gamemodeInt]);
 
-        for(int i=0;i<(int)CarMode.CarNum;i++){
+        for(int i=0;i<(int)CarMode.ModeNUM;i++){
             mGameData.nLevelDatas[gamemodeInt, i, 0].nLevelState = LevelState.UnLock;
             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(GameDataKey.nOOKeyLevelState+levelString(gamemodeInt,i,0), (int)mGameData.nLevelDatas[gamemodeInt, i, 0].nLevelState);
         }
@@ -198,7 +198,7 @@ public class GameSave {
 
         //读取关卡数据
         for(int a=0;a<(int)GameMode.ModeNUM;a++){
-            for(int b=0;b<(int)CarMode.CarNum;b++){
+            for(int b=0;b<(int)CarMode.ModeNUM;b++){
                 for(int c=0;c<10;c++){
                     mGameData.nLevelDatas[a,b,c].nLevelState = (LevelState)CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(GameDataKey.nOOKeyLevelState+levelString(a,b,c),0);
                     mGameData.nLevelDatas[a,b,c].nUsedTime   = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(GameDataKey.nOOKeyLevelTime+levelString(a,b,c),0);
@@ -214,7 +214,7 @@ public class GameSave {
         //如果gameMode 已经解锁，则解锁下列内容
         for(int a=0;a<mGameData.nUnLockMode.Length;a++){
             if(mGameData.nUnLockMode[a]){
-                for(int b=0;b<(int)CarMode.CarNum;b++){
+                for(int b=0;b<(int)CarMode.ModeNUM;b++){
                     if(mGameData.nLevelDatas[a,b,0].nLevelState == LevelState.Lock){
                         setLevelUnLock((GameMode)a,(CarMode)b,0);
                     }
@@ -356,7 +356,7 @@ public class GameSave {
             }
             int gameModeScore = 0;
             int gameModeStar  = 0;
-            for(int j=0;j<(int)CarMode.CarNum;j++)
+            for(int j=0;j<(int)CarMode.ModeNUM;j++)
                 for(int k=0;k<10;k++){
                     if(mGameData.nLevelDatas[i,j,k].nLevelState == LevelState.Pass){
                         gameModeScore   += mGameData.nLevelDatas[i,j,k].nScore;
@@ -387,7 +387,7 @@ public class GameSave {
     public void setUnLockMode(GameMode gamemode){
         mGameData.nUnLockMode[(int)gamemode] = true;
         CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool(GameDataKey.nOOModeUnLock+(int)gamemode, mGameData.nUnLockMode[(int)gamemode]);
-        for(int i=0;i<(int)CarMode.CarNum;i++){
+        for(int i=0;i<(int)CarMode.ModeNUM;i++){
             if(mGameData.nLevelDatas[(int)gamemode, i, 0].nLevelState == LevelState.Lock){
                 setLevelUnLock(gamemode, (CarMode)i, 0);
             }
@@ -401,7 +401,7 @@ public class GameSave {
 
     public void setUnLockAllLevels(){
         for(int i=0;i<mGameData.nUnLockMode.Length;i++){
-            for(int j=0;j<(int)CarMode.CarNum;j++){
+            for(int j=0;j<(int)CarMode.ModeNUM;j++){
                 for(int k=0;k<10;k++){
                     if(mGameData.nLevelDatas[i,j,k].nLevelState == LevelState.Lock){
                         mGameData.nLevelDatas[i,j,k].nLevelState = LevelState.UnLock;
@@ -452,7 +452,7 @@ public class GameSave {
         }
 
         for(int i=0;i<mGameData.nUnLockMode.Length;i++){
-            for(int j=0;j<(int)CarMode.CarNum;j++){
+            for(int j=0;j<(int)CarMode.ModeNUM;j++){
                 for(int k=0;k<10;k++){
                     if(mGameData.nLevelDatas[i,j,k].nLevelState == LevelState.Lock){
                         return false;

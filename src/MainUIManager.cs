@@ -13,6 +13,7 @@ public class MainUIManager : MonoBehaviour {
 	public GameObject[] m_AllPopUp;
 	
 	private static MainUIManager _instance;
+	private static bool s_RecommendLoaded;
 	
 	public UITexture m_TextureShade;
 	public UITexture m_TextureShade_PopUp;
@@ -45,6 +46,15 @@ public class MainUIManager : MonoBehaviour {
 		uipanel.clipRange = new Vector4(0,0,getDisplayPixel().x,getDisplayPixel().y);
 		
 		MusicControl.instance.PlayMusic(MusicEnum.Menu);
+		
+		// Ads are set up by PluginSave; the recommended games load once a run.
+		PluginSave save = PluginSave.instance;
+		AdsMogoBanner.instance.showBanner();
+		if(!s_RecommendLoaded){
+			s_RecommendLoaded = true;
+			XQGameRecommendData.instance.loadLocalData();
+			XQGameRecommendData.instance.loadOnLineData();
+		}
 		
 		_instance = this;
 		

@@ -24,11 +24,9 @@ public class ModeItem : MonoBehaviour {
 	public void updateItem(){
 		//初始化位置和是否显示锁
 		if(m_GameMode == GameMode.ModeNUM){
-			if(gameObject.activeSelf){
-				gameObject.SetActive(false);
-			}
-		}else if(m_GameMode == GameMode.Fun || m_GameMode == GameMode.Parking){
-			// Fun and Parking sit on the left and Kids and Baby on the right, 250 units from
+			// The buy-all item keeps its place; it hides below once everything is unlocked.
+		}else if(m_GameMode == GameMode.Fun || m_GameMode == GameMode.Normal){
+			// Fun and Normal sit on the left and Kids and Baby on the right, 250 units from
 			// centre.
 			Vector3 localPos = transform.localPosition;
 			localPos.x = -UnLockX;
@@ -52,7 +50,7 @@ public class ModeItem : MonoBehaviour {
 			}
 			
 			if(GameSave.instance.isUnLockAll()){
-				if(m_GameMode == GameMode.Fun || m_GameMode == GameMode.Parking){
+				if(m_GameMode == GameMode.Fun || m_GameMode == GameMode.Normal){
 					Vector3 localPos = transform.localPosition;
 					localPos.x = -UnLockX;
 					transform.localPosition = localPos;

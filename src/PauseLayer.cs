@@ -169,7 +169,7 @@ public class PauseLayer : GamePopUpBase {
 			light.shadows = LightShadows.Soft;
 			light.shadowStrength = 0.9f;
 			//阴影偏移
-			if(GameConfig.CarMode == GameConfig.TransformState.eA && GameConfig.Level == 7){
+			if(GameConfig.CarMode == CarMode.SmallCar && GameConfig.Level == 7){
 				light.shadowBias = 0.35f;
 				light.shadowNormalBias = 0;
 			}else{

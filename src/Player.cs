@@ -81,6 +81,7 @@ public class Player : MonoBehaviour {
         dayNightManager = new DayNightManager();
 
         ////proflare anchor ------------------------------------------------------------!!!!!!!!!!!!!!!!!!!!!!!!!
+        Instantiate(ProFlareSetup);
         ProFlareSetupTransform = GameObject.Find("ProFlareSetup(Clone)").transform;
 
         ProFlareBatch batch = ProFlareSetupTransform.GetComponentInChildren<ProFlareBatch>();
@@ -139,7 +140,7 @@ public class Player : MonoBehaviour {
 
         dayNightManager.SetIsNight(GameConfig.NNight,EffectLevel.Good);
 
-        // The run starts paused, so no replay frames are recorded until the state becomes Running.
+        // The run starts paused, so no replay frames are recorded until the state becomes Play.
         GameConfig.PlayerState = PlayerState.Pause;
 
         PlayerControlConfig.playerInput.Reset();
@@ -148,7 +149,7 @@ public class Player : MonoBehaviour {
     }
 
 	void FixedUpdate () {
-        if (GameConfig.PlayerState == PlayerState.Running)
+        if (GameConfig.PlayerState == PlayerState.Play)
         {
             // A replay frame is stored for every physics step while running, so replay length
             // follows the fixed timestep.

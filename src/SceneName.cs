@@ -12,8 +12,8 @@ public struct SceneName
     /// </summary>
     public static string LevelName(CarMode carMode, int index)
     {
-        // For index 4 with the Normal car, Kids and Baby modes load the "_smallcar" scene instead.
-        if (index == 4 && carMode == CarMode.Normal)
+        // For index 4 with the small car, Kids and Baby modes load the "_smallcar" scene instead.
+        if (index == 4 && carMode == CarMode.SmallCar)
         {
             if (GameConfig.GameMode == GameMode.Kids || GameConfig.GameMode == GameMode.Baby)
             {

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class XQGameOnLineXML : MonoBehaviour
 {
-    public const string URL = "http://203.0.113.10/";
+    public static string URL = "http://203.0.113.10/";
     public const string PATH = "GameRecommend";
     private const string ConfigName = "GameRecommendConfig.xml";
     private WWW www;

@@ -152,7 +152,7 @@ public class XQGameRecommendData : MonoBehaviour
 		if (online.Count == 0) {
 			return;
 		}
-		string serverImageFolder = "http://203.0.113.10/GameRecommend_CN/";
+		string serverImageFolder = XQGameOnLineXML.URL + "GameRecommend_CN/";
 		_countOnLineTargetImage = 0;
 		for (int i = 0; i < online.Count; i++) {
 			XQGameXMLParser.GameInfo onlineInfo = (XQGameXMLParser.GameInfo)online [i];			

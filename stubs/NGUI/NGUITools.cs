@@ -1,0 +1,11 @@
+// Stands in for NGUI's NGUITools: PlaySound only; the speaker is the host's output.
+using UnityEngine;
+
+public static class NGUITools {
+	public static AudioSource PlaySound(AudioClip clip, float volume){
+		if(clip != null && AudioListener.volume * volume > 0.01f){
+			EngineHost.Print("sound: " + clip.name);
+		}
+		return null;
+	}
+}

@@ -1,0 +1,30 @@
+// Stands in for NGUI's UIEventListener: passes the object's OnClick / OnPress on to delegates.
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour {
+	public delegate void VoidDelegate(GameObject go);
+	public delegate void BoolDelegate(GameObject go, bool state);
+
+	public VoidDelegate onClick;
+	public BoolDelegate onPress;
+
+	public static UIEventListener Get(GameObject go){
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if(listener == null){
+			listener = go.AddComponent<UIEventListener>();
+		}
+		return listener;
+	}
+
+	private void OnClick(){
+		if(onClick != null){
+			onClick(gameObject);
+		}
+	}
+
+	private void OnPress(bool isPressed){
+		if(onPress != null){
+			onPress(gameObject, isPressed);
+		}
+	}
+}

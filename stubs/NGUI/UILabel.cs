@@ -1,0 +1,6 @@
+// Stands in for NGUI's UILabel: a widget showing text.
+using UnityEngine;
+
+public class UILabel : UIWidget {
+	public string text = "";
+}

@@ -1,0 +1,6 @@
+// Stands in for the car-physics plug-in's Axles: the list of the car's wheels.
+using UnityEngine;
+
+public class Axles : MonoBehaviour {
+	public Wheel[] allWheels = new Wheel[0];
+}
