@@ -36,16 +36,40 @@ public static class Host
 	/// <summary>Finds an object that takes taps: active, with an enabled collider.</summary>
 	private static GameObject Tappable(string path, out string refusal)
 	{
+		foreach (GameObject match in EngineHost.FindAll(path))
+		{
+			GameObject found = Check(match, path, out refusal);
+			if (refusal == null) return found;
+		}
+		return Check(EngineHost.Find(path, true), path, out refusal);
+	}
+
+	private static GameObject Check(GameObject go, string path, out string refusal)
+	{
 		refusal = null;
-		GameObject go = EngineHost.Find(path, true);
 		if (go == null) refusal = "not found: " + path;
 		else if (!go.activeInHierarchy) refusal = "refused: " + path + " is inactive";
 		else
 		{
 			Collider collider = go.GetComponent<Collider>();
 			if (collider == null || !collider.enabled) refusal = "refused: " + path + " takes no taps";
+			else if (OffScreen(go)) refusal = "refused: " + path + " is off screen";
 		}
 		return go;
+	}
+
+	/// <summary>Clipping panels hide what lies outside their window, so NGUI's camera does not reach it.</summary>
+	private static bool OffScreen(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			UIPanel panel = t.GetComponent<UIPanel>();
+			if (panel == null || panel.clipping == UIDrawCall.Clipping.None) continue;
+			Vector3 p = t.InverseTransformPoint(go.transform.position);
+			Vector4 r = panel.finalClipRegion;
+			if (Mathf.Abs(p.x - r.x) > r.z / 2f || Mathf.Abs(p.y - r.y) > r.w / 2f) return true;
+		}
+		return false;
 	}
 
 	private static string Tap(string path, string message, object value)
@@ -106,7 +130,7 @@ public static class Host
 		foreach (GameObject go in EngineHost.Objects)
 		{
 			if (!go.activeInHierarchy) continue;
-			bool layer = go.GetComponent<MainLayerBase>() != null || go.GetComponent<MainPopUpBase>() != null || go.GetComponent<GamePopUpBase>() != null;
+			bool layer = go.GetComponent<MainLayerBase>() != null || go.GetComponent<MainPopUpBase>() != null || go.GetComponent<GamePopUpBase>() != null || go.GetComponent<GameLayer>() != null;
 			Vector3 p = go.transform.localPosition;
 			if (layer && Mathf.Abs(p.x) < 1f && Mathf.Abs(p.y) < 1f) sb.Append("\ncentre: " + go.name);
 		}

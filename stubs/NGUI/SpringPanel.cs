@@ -11,6 +11,6 @@ public class SpringPanel : MonoBehaviour {
 			pos = target;
 			enabled = false;
 		}
-		transform.localPosition = pos;
+		UIPanel.Scroll(transform, pos);
 	}
 }

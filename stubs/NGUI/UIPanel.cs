@@ -14,7 +14,19 @@ public class UIPanel : MonoBehaviour {
 		set{ baseClipRegion = value; }
 	}
 
+	// Moved against the panel's own movement while it scrolls, so the clipped window stays put.
+	public Vector2 clipOffset;
+
 	public Vector4 finalClipRegion{
-		get{ return baseClipRegion; }
+		get{ return new Vector4(baseClipRegion.x + clipOffset.x, baseClipRegion.y + clipOffset.y, baseClipRegion.z, baseClipRegion.w); }
+	}
+
+	// Moves the panel's object and its clip window the other way.
+	public static void Scroll(Transform t, Vector3 to){
+		UIPanel panel = t.GetComponent<UIPanel>();
+		if(panel != null){
+			panel.clipOffset = panel.clipOffset - (Vector2)(to - t.localPosition);
+		}
+		t.localPosition = to;
 	}
 }

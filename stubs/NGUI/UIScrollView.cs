@@ -11,12 +11,12 @@ public class UIScrollView : MonoBehaviour {
 
 	public void ResetPosition(){
 		keepStart();
-		transform.localPosition = m_StartPosition;
+		UIPanel.Scroll(transform, m_StartPosition);
 	}
 
 	public void MoveRelative(Vector3 relative){
 		keepStart();
-		transform.localPosition = transform.localPosition + relative;
+		UIPanel.Scroll(transform, transform.localPosition + relative);
 	}
 
 	private void keepStart(){

@@ -389,17 +389,13 @@ namespace UnityEngine
 		/// <summary>Finds an object by name, or by a path that ends a full path ("Layer/Button"); active ones come first.</summary>
 		public static GameObject Find(string path, bool includeInactive)
 		{
-			GameObject inactive = null;
-			foreach (GameObject go in s_Objects)
-			{
-				if (go.m_Destroyed) continue;
-				string full = PathOf(go);
-				bool match = path.Contains("/") ? (full == path || full.EndsWith("/" + path)) : go.name == path;
-				if (!match) continue;
-				if (go.activeInHierarchy) return go;
-				if (inactive == null) inactive = go;
-			}
-			return includeInactive ? inactive : null;
+			GameObject found = FindAll(path).FirstOrDefault(go => go.activeInHierarchy);
+			return found != null || !includeInactive ? found : FindAll(path).FirstOrDefault();
+		}
+
+		public static List<GameObject> FindAll(string path)
+		{
+			return s_Objects.Where(go => !go.m_Destroyed && (path.Contains("/") ? (PathOf(go) == path || PathOf(go).EndsWith("/" + path)) : go.name == path)).ToList();
 		}
 
 		internal static Object Clone(Object original)
