@@ -26,8 +26,11 @@ public static class MainScene
 		GameObject settingLayer = BuildSettingLayer(managerObj);
 		GameObject unLockLayer = BuildUnLockLayer(managerObj);
 
-		manager.m_ButtonReturn = global::Build.Button("ButtonReturn", managerObj);
-		manager.m_ButtonReturn.transform.localPosition = new Vector3(-860, 440, 0);
+		// The return button sits in a top-left anchor, so its hidden spot (x -120 there) is off screen.
+		GameObject anchor = global::Build.Obj("AnchorTopLeft", managerObj);
+		anchor.transform.localPosition = new Vector3(-960, 540, 0);
+		manager.m_ButtonReturn = global::Build.Button("ButtonReturn", anchor);
+		manager.m_ButtonReturn.transform.localPosition = new Vector3(100, -100, 0);
 
 		manager.m_AllLayers = new GameObject[] { mainLayer, modeLayer, levelLayer, upgateLayer };
 		manager.m_AllPopUp = new GameObject[] { settingLayer, unLockLayer };
@@ -223,8 +226,9 @@ public static class MainScene
 			GameObject go = global::Build.Obj("GameRecommendButton" + i, parent);
 			At(go, 700, 150 - i * 250);
 			global::Build.Box(go, new Vector3(150, 150, 1), true);
+			// The icon is the button's own widget: the button fades its own object in.
 			GameRecommendButton button = go.AddComponent<GameRecommendButton>();
-			button.m_Texture = global::Build.Texture("Texture", go);
+			button.m_Texture = go.AddComponent<UITexture>();
 		}
 	}
 

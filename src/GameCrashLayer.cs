@@ -66,13 +66,13 @@ public class GameCrashLayer : GamePopUpBase
 	{
 	}
 
-	//购买时光倒流成功
+	//the rewind was bought
 	public void callback_FinishUnLock()
 	{
 		toRePlayLayer();
 	}
 
-	//看完复活视频
+	//the relive video was watched
 	public void callback_FinishMedia()
 	{
 		toRePlayLayer();

@@ -9,13 +9,13 @@ public class GameFinishLayer : GamePopUpBase
 {
 	private const string TITLE_PASS = "Title_Pass";
 	private const string TITLE_FAILED = "Title_Failed";
-	//没有记录
+	//no record
 	private const string NORECORD = "--";
-	//最后一关的索引
+	//index of the last level
 	private const int LASTLEVEL = 9;
 
 	public UISprite m_SpriteTitle;
-	//成绩（失败时隐藏）
+	//results (hidden on a defeat)
 	public GameObject m_ObjResult;
 	public UILabel m_LabelTime;
 	public UILabel m_LabelScore;
@@ -67,7 +67,7 @@ public class GameFinishLayer : GamePopUpBase
 			return;
 		}
 
-		//本次成绩
+		//this run
 		int time = GameLayer.instance.m_GameLayerCountDown.Time;
 		int star = GameTools.getStarNumber(GameConfig.GameMode,GameConfig.CarMode,GameConfig.Level,time);
 		// getScoreByTime divides by the time.
@@ -80,7 +80,7 @@ public class GameFinishLayer : GamePopUpBase
 			m_Stars[n].enabled = n < star;
 		}
 
-		//最佳记录（本次已由callback_LevelUp存入）
+		//the best record (this run was saved by callback_LevelUp)
 		GameSave.LevelData best = GameSave.instance.getLevelData(GameConfig.GameMode,GameConfig.CarMode,GameConfig.Level);
 		if (best.nLevelState == GameSave.LevelState.Pass)
 		{

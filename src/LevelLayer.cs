@@ -153,6 +153,8 @@ public class LevelLayer : MainLayerBase {
 		m_PageIndex = 0;
 		
 		m_ButtonPre.gameObject.SetActive(false);
+		// Hidden, it misses the end-of-slide enabling: its collider is switched on for when paging shows it.
+		m_ButtonPre.isEnabled = true;
 		m_ButtonNext.gameObject.SetActive(true);
 		
 		UIScrollView UIScrollView = m_UIScrollView;

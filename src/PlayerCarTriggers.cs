@@ -12,7 +12,7 @@ public class PlayerCarTriggers : MonoBehaviour {
 	public static float ProgressNum = 0f;
 
 	private Collider m_Place;
-	//在车位里的车体（卡车和挂车各一个）
+	//the car bodies inside the place (truck and trailer one each)
 	private List<Collider> m_Cars = new List<Collider>();
 
 	void Awake() {

@@ -39,13 +39,13 @@ public class Replay
 		return m_Frames[m_Frames.Count - 1];
 	}
 
-	//游标放到最后一帧
+	//cursor on the last frame
 	public void StartReplay()
 	{
 		m_CurFrame = m_Frames.Count;
 	}
 
-	//后退一帧，停在第一帧
+	//one frame back, stopping at the first
 	public ReplayInformation LostFrame()
 	{
 		if (m_CurFrame > 0)
@@ -55,7 +55,7 @@ public class Replay
 		return getCurFrame();
 	}
 
-	//前进一帧，停在最后一帧
+	//one frame on, stopping at the last
 	public ReplayInformation NextFrame()
 	{
 		if (m_CurFrame < m_Frames.Count)

@@ -36,6 +36,7 @@ public abstract class GameTest : IDisposable
 	/// <summary>Launches the game again on the same data folder, as after a restart.</summary>
 	protected void Start(string recommendUrl = null)
 	{
+		Assert.Empty(EngineHost.Errors.Select(e => e.ToString()));    // the restart would drop them
 		foreach (var pair in s_Statics) pair.Key.SetValue(null, pair.Value);
 		SystemInfo.deviceUniqueIdentifier = Device;
 		Game.Start(DataPath, recommendUrl ?? "http://127.0.0.1:9/");
@@ -46,6 +47,19 @@ public abstract class GameTest : IDisposable
 	protected string Do(string command) { return Host.Execute(command); }
 
 	protected void Wait(float seconds) { EngineHost.Run(seconds); }
+
+	/// <summary>Runs frames in real time (downloads end on other threads) until done() holds or the seconds pass.</summary>
+	protected bool WaitFor(Func<bool> done, float seconds = 10)
+	{
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		while (clock.Elapsed.TotalSeconds < seconds)
+		{
+			EngineHost.Frame();
+			if (done()) return true;
+			System.Threading.Thread.Sleep(5);
+		}
+		return false;
+	}
 
 	protected GameObject Obj(string path) { return EngineHost.Find(path, true); }
 

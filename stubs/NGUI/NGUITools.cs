@@ -3,8 +3,8 @@ using UnityEngine;
 
 public static class NGUITools {
 	public static AudioSource PlaySound(AudioClip clip, float volume){
-		if(clip != null && AudioListener.volume * volume > 0.01f){
-			EngineHost.Print("sound: " + clip.name);
+		if(clip != null){
+			AudioListener.Hear("sound: " + clip.name, volume);
 		}
 		return null;
 	}

@@ -107,9 +107,35 @@ namespace UnityEngine
 		public void Stop() { if (isPlaying) EngineHost.Print("music: stop"); isPlaying = false; }
 	}
 
+	/// <summary>The listener's gain over all sound. A sound started while it is muted is still heard if the
+	/// gain comes back within the same frame, as the engine mixes a frame's audio after its scripts.</summary>
 	public static class AudioListener
 	{
-		public static float volume = 1f;
+		private static float s_Volume = 1f;
+		private static readonly List<string> s_Muted = new List<string>();
+		private static int s_MutedFrame = -1;
+
+		public static float volume
+		{
+			get { return s_Volume; }
+			set
+			{
+				s_Volume = value;
+				if (value <= 0.01f) return;
+				if (s_MutedFrame == Time.frameCount) foreach (string line in s_Muted) EngineHost.Print(line);
+				s_Muted.Clear();
+			}
+		}
+
+		/// <summary>The speaker: prints the line of a sound played at this volume now, or keeps it while muted.</summary>
+		internal static void Hear(string line, float gain)
+		{
+			if (s_Volume * gain > 0.01f) { EngineHost.Print(line); return; }
+			if (gain <= 0.01f) return;
+			if (s_MutedFrame != Time.frameCount) s_Muted.Clear();
+			s_MutedFrame = Time.frameCount;
+			s_Muted.Add(line);
+		}
 	}
 
 	public class Texture : Object

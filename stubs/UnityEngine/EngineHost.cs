@@ -49,10 +49,10 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in s_Objects.ToArray()) DestroyNow(go);
 			s_Objects.Clear(); s_Invokes.Clear(); s_Coroutines.Clear(); s_PendingAwake.Clear();
+			AudioListener.volume = 1f;
 			s_Contacts.Clear(); s_ContactPairs.Clear(); Printed.Clear(); Errors.Clear();
 			s_PendingLoad = null; s_FixedAccum = 0; s_Loading = false;
 			Time.timeScale = 1f; Time.time = 0; Time.unscaledTime = 0; Time.frameCount = 0;
-			AudioListener.volume = 1f;
 			UnityEngine.Random.s_Random = new System.Random(1);
 			DataPath = dataPath;
 			Directory.CreateDirectory(dataPath);
