@@ -156,6 +156,7 @@ public static class Host
 		{
 			if (widget is UILabel) sb.Append(" text=\"" + ((UILabel)widget).text + "\"");
 			if (widget is UISprite) sb.Append(" sprite=" + ((UISprite)widget).spriteName);
+			if (widget is UITexture) sb.Append(" texture=" + (((UITexture)widget).mainTexture ? ((UITexture)widget).mainTexture.name : "none"));
 			sb.Append(widget.enabled ? " enabled" : " disabled").Append(" alpha=" + widget.alpha.ToString("0.##", Inv));
 		}
 		UIButton button = go.GetComponent<UIButton>();

@@ -161,7 +161,7 @@ namespace UnityEngine
 
 		public Texture2D texture
 		{
-			get { Texture2D t = new Texture2D(0, 0); t.LoadImage(bytes); return t; }
+			get { Texture2D t = new Texture2D(0, 0); t.LoadImage(bytes); t.name = Path.GetFileName(m_Url); return t; }
 		}
 	}
 
