@@ -1,10 +1,9 @@
-// Stands in for NGUI's UIWidget: the base of sprites, labels and textures (colour, alpha, size).
+// Stands in for NGUI's UIWidget: the base of sprites, labels and textures (colour, alpha, width).
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
 	public Color color = Color.white;
 	public int width = 100;
-	public int height = 100;
 
 	public float alpha{
 		get{ return color.a; }

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public int cullingMask = -1;
-		public float fieldOfView = 60f;
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
 	}
@@ -25,21 +24,15 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		private readonly Dictionary<string, Vector2> m_Scale = new Dictionary<string, Vector2>();
-		private readonly Dictionary<string, Vector2> m_Offset = new Dictionary<string, Vector2>();
 		public Material(string name) { this.name = name; }
-		public void SetTextureScale(string prop, Vector2 value) { m_Scale[prop] = value; }
-		public Vector2 GetTextureScale(string prop) { Vector2 v; return m_Scale.TryGetValue(prop, out v) ? v : Vector2.one; }
-		public void SetTextureOffset(string prop, Vector2 value) { m_Offset[prop] = value; }
-		public Vector2 GetTextureOffset(string prop) { Vector2 v; return m_Offset.TryGetValue(prop, out v) ? v : Vector2.zero; }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+		public void SetTextureScale(string prop, Vector2 value) { }
+		public void SetTextureOffset(string prop, Vector2 value) { }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public Material sharedMaterial;
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 	}
 
 	public class Rigidbody : Component { }

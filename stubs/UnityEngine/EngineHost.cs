@@ -52,7 +52,7 @@ namespace UnityEngine
 			AudioListener.volume = 1f;
 			s_Contacts.Clear(); s_ContactPairs.Clear(); Printed.Clear(); Errors.Clear();
 			s_PendingLoad = null; s_FixedAccum = 0; s_Loading = false;
-			Time.timeScale = 1f; Time.time = 0; Time.unscaledTime = 0; Time.frameCount = 0;
+			Time.timeScale = 1f; Time.time = 0; Time.frameCount = 0;
 			UnityEngine.Random.s_Random = new System.Random(1);
 			DataPath = dataPath;
 			Directory.CreateDirectory(dataPath);
@@ -212,7 +212,6 @@ namespace UnityEngine
 		{
 			Time.frameCount++;
 			Time.unscaledDeltaTime = FrameTime;
-			Time.unscaledTime += FrameTime;
 			float dt = FrameTime * Time.timeScale;
 			RunStarts();
 			s_FixedAccum += dt;
@@ -295,12 +294,9 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner) { s_Coroutines.RemoveAll(c => ReferenceEquals(c.m_Owner, owner)); }
-
 		private static bool Waiting(object wait)
 		{
 			if (wait is WWW) return !((WWW)wait).isDone;
-			if (wait is WaitForSeconds) return ((WaitForSeconds)wait).m_Until > Time.time + 1e-5f;
 			if (wait is Coroutine) return !((Coroutine)wait).m_Done;
 			return false;
 		}

@@ -40,7 +40,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale = 1f;
 	}
@@ -75,7 +74,6 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { s_Values.Remove(key); }
 		public static void SetString(string key, string value) { s_Values[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { string v; return s_Values.TryGetValue(key, out v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { s_Values[key] = value.ToString(); }
@@ -114,12 +112,6 @@ namespace UnityEngine
 		internal Stack<System.Collections.IEnumerator> m_Stack = new Stack<System.Collections.IEnumerator>();
 		internal object m_Wait;
 		internal bool m_Done;
-	}
-
-	public sealed class WaitForSeconds
-	{
-		internal float m_Until;
-		public WaitForSeconds(float seconds) { m_Until = Time.time + seconds; }
 	}
 
 	/// <summary>A download: file:// is read from disk, http:// is a real request.</summary>
