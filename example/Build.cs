@@ -61,5 +61,13 @@ public static class Build
 		return root;
 	}
 
+	/// <summary>The full-screen background behind the layers: widened to the screen, its texture loaded by name.</summary>
+	public static void Background(GameObject root)
+	{
+		GameObject go = Texture("Background", root).gameObject;
+		go.AddComponent<UINodeAdaptation>();
+		go.AddComponent<UINodeTexture>().name = "Background";
+	}
+
 	public static GameObject Prefab(GameObject go) { return EngineHost.MakePrefab(go); }
 }

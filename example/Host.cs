@@ -156,7 +156,7 @@ public static class Host
 		{
 			if (widget is UILabel) sb.Append(" text=\"" + ((UILabel)widget).text + "\"");
 			if (widget is UISprite) sb.Append(" sprite=" + ((UISprite)widget).spriteName);
-			if (widget is UITexture) sb.Append(" texture=" + (((UITexture)widget).mainTexture ? ((UITexture)widget).mainTexture.name : "none"));
+			if (widget is UITexture) sb.Append(" texture=" + TextureName(((UITexture)widget).mainTexture));
 			sb.Append(widget.enabled ? " enabled" : " disabled").Append(" alpha=" + widget.alpha.ToString("0.##", Inv));
 		}
 		UIButton button = go.GetComponent<UIButton>();
@@ -168,5 +168,12 @@ public static class Host
 		Renderer renderer = go.GetComponent<Renderer>();
 		if (renderer != null) sb.Append(" renderer=" + (renderer.enabled ? "on" : "off") + (renderer.sharedMaterial ? " material=" + renderer.sharedMaterial.name : ""));
 		return sb.ToString();
+	}
+
+	// A texture made in code has no name: its size tells it apart from none.
+	private static string TextureName(Texture texture)
+	{
+		if (!texture) return "none";
+		return !string.IsNullOrEmpty(texture.name) ? texture.name : texture.width + "x" + texture.height;
 	}
 }

@@ -23,6 +23,7 @@ public static class LevelScene
 	static void BuildGUI()
 	{
 		GameObject root = global::Build.UIRoot("GameGUI");
+		global::Build.Background(root);
 		Obj("GameStateManager", root).AddComponent<GameStateManager>();
 		GameObject managerObj = Obj("GameUIManager", root);
 		GameUIManager manager = managerObj.AddComponent<GameUIManager>();

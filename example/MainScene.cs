@@ -11,6 +11,7 @@ public static class MainScene
 		// UIRoot and UIPanel, with the child "Camera" on the UI layer.
 		GameObject root = global::Build.UIRoot("UI Root");
 		root.GetComponent<UIRoot>().activeHeight = 1080;
+		global::Build.Background(root);
 
 		GameObject managerObj = global::Build.Obj("MainUIManager", root);
 		MainUIManager manager = managerObj.AddComponent<MainUIManager>();
@@ -50,9 +51,11 @@ public static class MainScene
 			GameObject car = global::Build.Button("ObjCarMode" + i, go).gameObject;
 			At(car, (i - 1) * 500, 0);
 			global::Build.Label("Label Stars", car, "x0");
-			// Car names: the label (English) is hidden by MainLayer, the sprite (Chinese) shown.
+			// Car names: the label (English) is hidden by MainLayer, the sprite shown; LocalizationImages
+			// switches its _EN art to _CN.
 			layer.m_CarModes_Label[i] = global::Build.Label("CarModes_Label" + i, car, ((CarMode)i).ToString());
-			layer.m_CarModes_Sprite[i] = global::Build.Sprite("CarModes_Sprite" + i, car, "CarMode" + i + "_CN");
+			layer.m_CarModes_Sprite[i] = global::Build.Sprite("CarModes_Sprite" + i, car, "CarMode" + i + "_EN");
+			layer.m_CarModes_Sprite[i].gameObject.AddComponent<LocalizationImages>();
 			layer.m_ObjCarModes[i] = car;
 		}
 

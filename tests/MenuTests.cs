@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -40,6 +41,21 @@ public class MenuTests : GameTest
 		Start();
 		Assert.Equal(new[] { "x6", "x0", "x1" }, new[] { Stars(0), Stars(1), Stars(2) });
 		Assert.Equal(GameSave.LevelState.Lock, GameSave.instance.getLevelData(GameMode.Normal, CarMode.Limousine, 1).nLevelState);
+	}
+
+	[Fact]
+	public void SceneScripts_WidenTheBackgroundToTheScreen_AndShowTheChineseCarNames()
+	{
+		Assert.Equal(1f, Obj("UI Root/Background").transform.localScale.x, 3);
+		Assert.Equal("1920x1080", Host.Describe(Obj("UI Root/Background")).Split("texture=")[1].Split(' ')[0]);
+		Assert.Equal(new[] { "CarMode0_CN", "CarMode1_CN", "CarMode2_CN" },
+			new[] { 0, 1, 2 }.Select(i => Get<UISprite>("CarModes_Sprite" + i).spriteName));
+
+		Screen.width = 2560;
+		EngineHost.LoadScene("MainScene");
+		EngineHost.Frame();
+		// Screen aspect over image aspect: (2560/1080) / (1920/1080).
+		Assert.Equal(2560f / 1920f, Obj("UI Root/Background").transform.localScale.x, 3);
 	}
 
 	[Fact]
