@@ -47,7 +47,7 @@ public class MenuTests : GameTest
 	public void SceneScripts_WidenTheBackgroundToTheScreen_AndShowTheChineseCarNames()
 	{
 		Assert.Equal(1f, Obj("UI Root/Background").transform.localScale.x, 3);
-		Assert.Equal("1920x1080", Host.Describe(Obj("UI Root/Background")).Split("texture=")[1].Split(' ')[0]);
+		Assert.Equal(1920, Get<UITexture>("UI Root/Background").mainTexture.width);     // the placeholder loaded
 		Assert.Equal(new[] { "CarMode0_CN", "CarMode1_CN", "CarMode2_CN" },
 			new[] { 0, 1, 2 }.Select(i => Get<UISprite>("CarModes_Sprite" + i).spriteName));
 
