@@ -39,6 +39,8 @@ public class GameCenter : MonoBehaviour
 
 		nLeaderBoardIds[(int)GameCenterScore.Score] = "grp.Parking3DLimo.Score";
 		nLeaderBoardIds[(int)GameCenterScore.Stars] = "grp.Parking3DLimo.Stars";
+
+		nAchievements = new string[0];
 	}
 	
 	void OnAchievementsLoaded() {
@@ -112,7 +114,7 @@ public class GameCenter : MonoBehaviour
 	public void submitAchievement(float curvalue,float tagvalue,int ep)
 	{
 		if(curvalue>=tagvalue)
-			return;
+			curvalue = tagvalue;
 		instance.submitAchievement(curvalue/tagvalue,ep);
 	}
 	

@@ -195,10 +195,10 @@ public class LevelLayer : MainLayerBase {
 		}
 		
 		// Copies the list so removing picked entries never touches the shared data; each button
-		// gets a distinct game, which needs at least as many entries as buttons.
+		// gets a distinct game while entries are left.
 		ArrayList arrayList = new ArrayList(XQGameRecommendData.instance.localArray);
 		
-		for(int i=0;i<m_GameRecommendButtons.Length;i++){
+		for(int i=0;i<m_GameRecommendButtons.Length && arrayList.Count > 0;i++){
 			int index = Random.Range(0,arrayList.Count);
 			m_GameRecommendButtons[i].GameInfo = (XQGameXMLParser.GameInfo)arrayList[index];
 			arrayList.RemoveAt(index);
@@ -252,7 +252,7 @@ public class LevelLayer : MainLayerBase {
 	
 	public override void layerEnabled(bool enbaled)
 	{
-		if(enabled){
+		if(enbaled){
 			m_ButtonNext.defaultColor = Color.white;
 			m_ButtonPre.defaultColor = Color.white;
 		}

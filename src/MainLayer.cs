@@ -94,7 +94,7 @@ public class MainLayer : MainLayerBase {
 		
 		ArrayList arrayList = new ArrayList(XQGameRecommendData.instance.localArray);
 		
-		for(int i=0;i<m_GameRecommendButtons.Length;i++){
+		for(int i=0;i<m_GameRecommendButtons.Length && arrayList.Count > 0;i++){
 			int index = Random.Range(0,arrayList.Count);
 			m_GameRecommendButtons[i].GameInfo = (XQGameXMLParser.GameInfo)arrayList[index];
 			arrayList.RemoveAt(index);

@@ -34,8 +34,8 @@ public class XQGameLocalImage : MonoBehaviour
         else
         {
             _GameInfo.icon_tex = www.texture;
-            XQGameRecommendData.instance.callback_loadLocalImageFinish(_GameInfo);
-            DestroyObject(gameObject);
         }
+        XQGameRecommendData.instance.callback_loadLocalImageFinish(_GameInfo);
+        DestroyObject(gameObject);
     }
 }

@@ -32,10 +32,10 @@ public class XQGameOnLineImage : MonoBehaviour
             {
                 byte[] bytes = www.texture.EncodeToPNG();
                 XQGameFileController.instance.createFile(_Name, www.bytes);
-                XQGameRecommendData.instance.callback_downloadOnLineImage();
             }
 
         }
+        XQGameRecommendData.instance.callback_downloadOnLineImage();
         DestroyObject(gameObject);
     }
 }

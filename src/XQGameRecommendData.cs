@@ -99,15 +99,14 @@ public class XQGameRecommendData : MonoBehaviour
 	{
 		_countTemp++;
 		// Entries whose icon failed to load still count toward completion but are left out of the
-		// list. If the last callback has no icon, ready is never set and the menus are not
-		// refreshed.
+		// list.
 		if (gameInfo.icon_tex == null) {
 			if (_count == _countTemp) {
 				Debug.Log (" null  Finish:" + gameInfo.icon_url);
 			}
-			return;
+		} else {
+			_localGameArray.Add (gameInfo);
 		}
-		_localGameArray.Add (gameInfo);
 
 		if (_countTemp == _count) {
 			_isReady = true;

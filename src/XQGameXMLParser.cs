@@ -4,7 +4,7 @@ using System;
 using System.Collections;
 
 /// <summary>
-/// Parses the recommend-list XML into GameInfo entries, one per child of the ADStore root element.
+/// Parses the recommend-list XML into GameInfo entries, one per element under the ADStore root element.
 /// </summary>
 public class XQGameXMLParser
 {
@@ -45,6 +45,9 @@ public class XQGameXMLParser
 		if (root != null && root.Name == "ADStore") {
 			int nNum = root.ChildNodes.Count;//存储数量
 			for (int j = 0; j < nNum; j++) {
+				if (root.ChildNodes [j].Attributes == null) {
+					continue;
+				}
 				GameInfo gameInfo = new GameInfo ();
 				for (int i = 0; i < root.ChildNodes [j].Attributes.Count; i++) {
 					XmlAttribute attribute = root.ChildNodes [j].Attributes [i];

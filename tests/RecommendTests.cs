@@ -154,6 +154,19 @@ public class RecommendTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void FailedOrTinyIcons_AreLeftOut_TheListIsStoredAndTheRestShown()
+	{
+		m_Server.Files.TryRemove("/GameRecommend_CN/beta.png", out _);
+		m_Server.Files["/GameRecommend_CN/gamma.png"] = new byte[4];
+		Start(m_Server.Url);
+		Assert.True(WaitFor(() => Icon("MainLayer/GameRecommendButton0") != null), "the icon left is shown");
+		Assert.True(File.Exists(Stored("GameRecommendConfig.xml")));
+		Assert.Equal(1, Icon("MainLayer/GameRecommendButton0").width);
+		Assert.Null(Icon("MainLayer/GameRecommendButton1"));
+		Assert.Null(GameObject.Find("XQGameLocalImage"));
+	}
+
+	[Fact]
 	public void ErrorOrShortList_ChangesNothing()
 	{
 		m_Server.Files.TryRemove("/GameRecommend_CN/GameRecommendConfig.xml", out _);
