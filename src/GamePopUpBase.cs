@@ -17,7 +17,7 @@ public abstract class GamePopUpBase : MonoBehaviour{
 		//获取UIRoot
 		UIRoot uiRoot = transform.root.GetComponent<UIRoot>();
 		//按屏幕宽高比计算宽度
-		float pixelWidth = (float)uiRoot.activeHeight * ((float)camera.pixelWidth/(float)camera.pixelHeight);
+		float pixelWidth = uiRoot.activeHeight * ((float)camera.pixelWidth/(float)camera.pixelHeight);
 		
 		// Height is fixed at 1080 regardless of uiRoot.activeHeight.
 		return new Vector2(pixelWidth, 1080f);//无论哪种分辨率 height都为1080（都为16：9） width在[0,width]变化

@@ -79,7 +79,7 @@ public class LevelLayer : MainLayerBase {
 			for(int j=0;j<LevelInPage;j++){
 				// Global level index; with 5 per page, page 1 slot 3 is level 8.
 				int index = LevelInPage * i +j;
-				GameObject button = (GameObject)GameObject.Instantiate(m_PrefabOfLevel);
+				GameObject button = GameObject.Instantiate(m_PrefabOfLevel);
 				button.SetActive(true);
 				
 				button.name = index.ToString("d2") + "-AButton";

@@ -52,14 +52,14 @@ public class Player : MonoBehaviour {
         //create follow camera---------------------------------------------------------
         if (PlayerCameraPerfab)
         {
-            this.PlayerCamera = (Transform)Instantiate(this.PlayerCameraPerfab);
+            this.PlayerCamera = Instantiate(this.PlayerCameraPerfab);
             this.followCamera = PlayerCamera.GetComponent<FollowCamera>();
         }
 
         //create player controller---------------------------------------------
         if (PlayerControllerPerfab)
         {
-            this.PlayerController = (Transform)Instantiate(PlayerControllerPerfab);
+            this.PlayerController = Instantiate(PlayerControllerPerfab);
             this.controlManager = PlayerController.GetComponent<TouchUIManager>();
         }
 
@@ -347,10 +347,10 @@ public class Player : MonoBehaviour {
         {
             if(GameConfig.GameMode == GameMode.Kids || GameConfig.GameMode == GameMode.Baby)
             {
-                PlayerCarModeParent = (Transform)Instantiate(this.PlayerCarBabyModePerfab);
+                PlayerCarModeParent = Instantiate(this.PlayerCarBabyModePerfab);
             }else{
 
-            PlayerCarModeParent = (Transform)Instantiate(this.PlayerCarModePerfab);
+            PlayerCarModeParent = Instantiate(this.PlayerCarModePerfab);
             }
 
             if (PlayerCarModeParent.FindChild("Truck"))
@@ -485,11 +485,11 @@ public class Player : MonoBehaviour {
             if (GameConfig.GameMode == GameMode.Baby || GameConfig.GameMode == GameMode.Kids)
             {
                 if (PlayerCarBabyPerfab)
-                    this.PlayerCar = (Transform)Instantiate(this.PlayerCarBabyPerfab);
+                    this.PlayerCar = Instantiate(this.PlayerCarBabyPerfab);
             }else{
 
                 if (this.PlayerCarPerfab)
-                    this.PlayerCar = (Transform)Instantiate(this.PlayerCarPerfab);
+                    this.PlayerCar = Instantiate(this.PlayerCarPerfab);
             }
             if (this.PlayerCarMode)
             {
@@ -507,10 +507,10 @@ public class Player : MonoBehaviour {
                 if (GameConfig.GameMode == GameMode.Baby || GameConfig.GameMode == GameMode.Kids)
                 {
                     if (PlayerCarBabyPerfab)
-                        this.PlayerCarParent = (Transform)Instantiate(this.PlayerCarBabyPerfab);
+                        this.PlayerCarParent = Instantiate(this.PlayerCarBabyPerfab);
                 }else{
                     if (this.PlayerCarPerfab)
-                        this.PlayerCarParent = (Transform)Instantiate(this.PlayerCarPerfab);
+                        this.PlayerCarParent = Instantiate(this.PlayerCarPerfab);
                 }
 
                 if (this.PlayerCarParent.FindChild("Truck"))
