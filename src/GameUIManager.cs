@@ -61,9 +61,8 @@ public class GameUIManager : MonoBehaviour
 
 		m_TextureShade.alpha = 0f;
 
-		Transform un = transform.root;
 		// The root is moved far off, presumably to keep the UI out of view until it is placed.
-		un.localPosition = new Vector3(0f,30000f,0f);
+		transform.root.localPosition = new Vector3(0f,30000f,0f);
         UMengMobclick.instance.GameAnalytics_StartLevel(GameConfig.GameMode, GameConfig.CarMode, GameConfig.Level);
 
 	}

@@ -23,7 +23,7 @@ public class LevelButton : MonoBehaviour {
 	/// </summary>
 	public void init(int level){
 		m_Index = level;
-		m_SpriteNum.spriteName = (m_Index+1).ToString() +string.Empty;
+		m_SpriteNum.spriteName = (m_Index+1).ToString();
 		
 		updateLevelButton();
 	}

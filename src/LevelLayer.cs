@@ -157,13 +157,12 @@ public class LevelLayer : MainLayerBase {
 		m_ButtonPre.isEnabled = true;
 		m_ButtonNext.gameObject.SetActive(true);
 		
-		UIScrollView UIScrollView = m_UIScrollView;
-		UIScrollView.ResetPosition();
+		m_UIScrollView.ResetPosition();
 		
 		
-		SpringPanel sp = UIScrollView.GetComponent<SpringPanel>();
+		SpringPanel sp = m_UIScrollView.GetComponent<SpringPanel>();
 		if(!sp){
-			sp = UIScrollView.gameObject.AddComponent<SpringPanel>();
+			sp = m_UIScrollView.gameObject.AddComponent<SpringPanel>();
 		}
 		
 		// Snaps back to the first page each time the layer is opened.

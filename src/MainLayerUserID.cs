@@ -32,7 +32,7 @@ public class MainLayerUserID : MonoBehaviour {
 		else
 		{
 			gameObject.SetActive(true);
-			_LabelUserID.text = string.Empty+userID;
+			_LabelUserID.text = userID;
 			_LabelUserID.enabled = true;
 		}
 	}

@@ -142,7 +142,7 @@ public class MainUIManager : MonoBehaviour {
 		}
 		
 		if(enabled){
-			TweenAlpha ta =TweenAlpha.Begin(m_TextureShade_PopUp.gameObject,0.6f,1);
+			TweenAlpha.Begin(m_TextureShade_PopUp.gameObject,0.6f,1);
 		}else{
   	    	TweenAlpha.Begin(m_TextureShade_PopUp.gameObject,0.3f,0);		
 		}

@@ -54,9 +54,6 @@ public class UINodeAdaptation : MonoBehaviour
             }
         }
         transform.localScale = _vec;
-
-        //获取一次有效显示高度
-        float _gg = _uiRoot.activeHeight / imageVec.y * imageVec.y;
     }
 
 }
