@@ -111,11 +111,11 @@ public class GameCenter : MonoBehaviour
 		GameCenterManager.submitAchievement(1, nAchievements[index], false);
 	}
 	
-	public void submitAchievement(float curvalue,float tagvalue,int ep)
+	public void submitAchievement(float curvalue,float tagvalue,int index)
 	{
 		if(curvalue>=tagvalue)
 			curvalue = tagvalue;
-		instance.submitAchievement(curvalue/tagvalue,ep);
+		instance.submitAchievement(curvalue/tagvalue,index);
 	}
 	
 	public void resetAchievements()

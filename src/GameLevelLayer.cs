@@ -70,16 +70,16 @@ public class GameLevelLayer : GamePopUpBase {
 		//循环创建page
 		for(int i=0;i<m_PageNum;i++){
 			//创建基础page界面
-			GameObject gameObject = new GameObject();
+			GameObject page = new GameObject();
 			//设置父级
-			gameObject.transform.parent = m_GridObj.transform;
+			page.transform.parent = m_GridObj.transform;
 			//名字
-			gameObject.name = i + "-page";
+			page.name = i + "-page";
 
 			ArrayList tmpArr = new ArrayList();//存放每个page
 			//调整位置 以整个grid为父级进行原点定义
-			gameObject.transform.localScale=Vector3.one;
-			gameObject.transform.localPosition=Vector3.zero;
+			page.transform.localScale=Vector3.one;
+			page.transform.localPosition=Vector3.zero;
 			//循环创建关卡按钮 先父后子
 			for(int j=0;j<LevelInPage;j++){
 				// E.g. page 1, slot 3 gives level 8.
@@ -89,7 +89,7 @@ public class GameLevelLayer : GamePopUpBase {
 				tmpObj.SetActive(true);
 				tmpObj.name = level.ToString("d2") + "-AButton";
 				//设置父级
-				tmpObj.transform.parent = gameObject.transform;
+				tmpObj.transform.parent = page.transform;
 				//设置缩放
 				tmpObj.transform.localScale = new Vector3(0.9f,0.9f,0.9f);
 				//设置位置

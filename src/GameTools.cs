@@ -35,9 +35,9 @@ public class GameTools {
 
     //设置界面中的 scrollview 响应
     public static void setScollViewEnble(GameObject parentObj, bool enable){
-        UIDragScrollView[] obj = parentObj.GetComponentsInChildren<UIDragScrollView>();
-        for(int i=0;i<obj.Length;i++){
-            Collider dragColl = obj[i].GetComponent<Collider>();
+        UIDragScrollView[] dragScrollViews = parentObj.GetComponentsInChildren<UIDragScrollView>();
+        for(int i=0;i<dragScrollViews.Length;i++){
+            Collider dragColl = dragScrollViews[i].GetComponent<Collider>();
             if(dragColl!=null)
             {
                 dragColl.enabled = enable;
@@ -52,45 +52,45 @@ public class GameTools {
         // isEnabled also switches the buttons to their disabled sprites.
         if(parentObj.name.Contains("3-Container - Level")){
 
-            UIImageButton[] obj = parentObj.GetComponentsInChildren<UIImageButton>();  //5-MainMenuFather/5-Container - Mu/Container - Level x
-            for(int i=0;i<obj.Length;i++){
+            UIImageButton[] imageButtons = parentObj.GetComponentsInChildren<UIImageButton>();  //5-MainMenuFather/5-Container - Mu/Container - Level x
+            for(int i=0;i<imageButtons.Length;i++){
                 // Assumes every button here has a Collider; a missing one throws.
-                obj[i].GetComponent<Collider>().enabled = enable;
+                imageButtons[i].GetComponent<Collider>().enabled = enable;
             }
 
-            UIButton[] obj0 = parentObj.GetComponentsInChildren<UIButton>();  //5-MainMenuFather/5-Container - Mu/Container - Level x
-            for(int i=0;i<obj0.Length;i++){
-                obj0[i].GetComponent<Collider>().enabled = enable;
+            UIButton[] buttons = parentObj.GetComponentsInChildren<UIButton>();  //5-MainMenuFather/5-Container - Mu/Container - Level x
+            for(int i=0;i<buttons.Length;i++){
+                buttons[i].GetComponent<Collider>().enabled = enable;
             }
 
-            UIDragScrollView[] obj1 = parentObj.GetComponentsInChildren<UIDragScrollView>();  //lock_anim 解锁动画
-            for(int i=0;i<obj1.Length;i++){
-                obj1[i].GetComponent<Collider>().enabled = enable;   
+            UIDragScrollView[] dragScrollViews = parentObj.GetComponentsInChildren<UIDragScrollView>();  //lock_anim 解锁动画
+            for(int i=0;i<dragScrollViews.Length;i++){
+                dragScrollViews[i].GetComponent<Collider>().enabled = enable;   
             }
             
-            UITexture[] obj2 = parentObj.GetComponentsInChildren<UITexture>();  //lock_anim 解锁动画
-            for(int i=0;i<obj2.Length;i++){
-                if(obj2[i].GetComponent<BoxCollider>()){
-                    obj2[i].GetComponent<BoxCollider>().enabled = enable;
+            UITexture[] textures = parentObj.GetComponentsInChildren<UITexture>();  //lock_anim 解锁动画
+            for(int i=0;i<textures.Length;i++){
+                if(textures[i].GetComponent<BoxCollider>()){
+                    textures[i].GetComponent<BoxCollider>().enabled = enable;
                 }
             }
         }
         else{
-            UIImageButton[] obj = parentObj.GetComponentsInChildren<UIImageButton>();  //5-MainMenuFather/5-Container - Mu/Container - Level x
-            for(int i=0;i<obj.Length;i++){
-                obj[i].isEnabled = enable;
+            UIImageButton[] imageButtons = parentObj.GetComponentsInChildren<UIImageButton>();  //5-MainMenuFather/5-Container - Mu/Container - Level x
+            for(int i=0;i<imageButtons.Length;i++){
+                imageButtons[i].isEnabled = enable;
             }
 
             
-            UIButton[] obj0 = parentObj.GetComponentsInChildren<UIButton>();  //5-MainMenuFather/5-Container - Mu/Container - Level x
-            for(int i=0;i<obj0.Length;i++){
-                obj0[i].isEnabled = enable;
+            UIButton[] buttons = parentObj.GetComponentsInChildren<UIButton>();  //5-MainMenuFather/5-Container - Mu/Container - Level x
+            for(int i=0;i<buttons.Length;i++){
+                buttons[i].isEnabled = enable;
             }
             
-            UITexture[] obj2 = parentObj.GetComponentsInChildren<UITexture>();  //lock_anim 解锁动画
-            for(int i=0;i<obj2.Length;i++){
-                if(obj2[i].GetComponent<BoxCollider>()){
-                    obj2[i].GetComponent<BoxCollider>().enabled = enable;
+            UITexture[] textures = parentObj.GetComponentsInChildren<UITexture>();  //lock_anim 解锁动画
+            for(int i=0;i<textures.Length;i++){
+                if(textures[i].GetComponent<BoxCollider>()){
+                    textures[i].GetComponent<BoxCollider>().enabled = enable;
                 }
             }
             

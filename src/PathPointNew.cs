@@ -28,7 +28,7 @@ public class PathPointNew : MonoBehaviour {
     {
         // Writes to the shared material, so every point that uses it gets the same UV scale each
         // frame, not just this one.
-        SetTextureOffset(this.cubeUV.GetComponent<Renderer>().sharedMaterial ,this.pathManager.uvScaleValue);
+        SetTextureScale(this.cubeUV.GetComponent<Renderer>().sharedMaterial ,this.pathManager.uvScaleValue);
     }
 
     public void ReplacePathPointState(PathPointState state)
@@ -69,11 +69,10 @@ public class PathPointNew : MonoBehaviour {
         this.cubeDown.GetComponent<Renderer>().enabled = true;
         this.cubeUV.GetComponent<Renderer>().enabled = true;
     }
-    public void SetTextureOffset(Material material,float offset)
+    public void SetTextureScale(Material material,float scale)
     {
-        // The second argument is used as the vertical texture scale, not an offset, while the
-        // horizontal scale stays at 1.
-        material.SetTextureScale("_MainTex",new Vector2(1,offset));
+        // The horizontal scale stays at 1.
+        material.SetTextureScale("_MainTex",new Vector2(1,scale));
 
     }
 

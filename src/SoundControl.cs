@@ -31,9 +31,9 @@ public class SoundControl : MonoBehaviour
         if (!GameSave.instance.sound)
             return;
         Debug.Log("PlayerSound:"+_audio);
-        AudioClip _ClipPaths = UpdateAudioClip(_audio);
-        if (_ClipPaths)
-            NGUITools.PlaySound(_ClipPaths,1);
+        AudioClip clip = UpdateAudioClip(_audio);
+        if (clip)
+            NGUITools.PlaySound(clip,1);
         else
         {
             Debug.LogError("audio = null" + _audio);

@@ -43,7 +43,7 @@ public class XQGameFileController
             Directory.Delete(sPath, true);
         }
     }
-    public void createFile(string imagename, byte[] text,bool image = true)
+    public void createFile(string imagename, byte[] bytes,bool image = true)
     {
         createPath();
         string newPath = defaultPath+"//" + imagename;
@@ -56,7 +56,7 @@ public class XQGameFileController
             Debug.LogError("File name outside of " + defaultPath + ": " + imagename);
             return;
         }
-        File.WriteAllBytes(newPath, text);
+        File.WriteAllBytes(newPath, bytes);
     }
 
     private bool isInsideDefaultPath(string path)
