@@ -131,7 +131,7 @@ public class AdsmogoMedia : MonoBehaviour
 			{
 				GameCrashLayer.instance.callback_FinishMedia();
 			}
-			UMengMobclick.instance.onEvent("MediaRelive",GameConfig.GameMode + "_" + GameConfig.CarMode +"_"+GameConfig.Level);
+			UMengMobclick.instance.onEvent(UMengKey.nKeyMediaRelive,GameConfig.GameMode + "_" + GameConfig.CarMode +"_"+GameConfig.Level);
 		}
 		else
 		{
@@ -154,7 +154,7 @@ public class AdsmogoMedia : MonoBehaviour
 			{
 				UnLockLayer.instance.callback_FinishMedia();
 			}
-			UMengMobclick.instance.onEvent("MediaUnLock",GameConfig.GameMode + "_" + GameConfig.CarMode +"_"+GameConfig.Level);
+			UMengMobclick.instance.onEvent(UMengKey.nKeyMediaUnLock,GameConfig.GameMode + "_" + GameConfig.CarMode +"_"+GameConfig.Level);
 		}
 		else
 		{

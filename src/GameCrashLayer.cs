@@ -39,7 +39,7 @@ public class GameCrashLayer : GamePopUpBase
 	private void OnMenu(GameObject obj)
 	{
 		UMengMobclick.instance.GameAnalytics_FailLevel(GameConfig.GameMode,GameConfig.CarMode,GameConfig.Level);
-		GameTools.LoadLevel("MainScene");
+		GameTools.LoadLevel(SceneName.nMain);
 	}
 
 	private void OnRelive(GameObject obj)

@@ -122,7 +122,7 @@ public class GameFinishLayer : GamePopUpBase
 	private void OnMenu(GameObject obj)
 	{
 		analyticsLeave();
-		GameTools.LoadLevel("MainScene");
+		GameTools.LoadLevel(SceneName.nMain);
 	}
 
 	private void OnLevels(GameObject obj)

@@ -93,7 +93,7 @@ public class GameLevelLayer : GamePopUpBase {
 				//设置缩放
 				tmpObj.transform.localScale = new Vector3(0.9f,0.9f,0.9f);
 				//设置位置
-				tmpObj.transform.localPosition = new Vector3((j-2)*(m_PageWidth/5f),0,0);
+				tmpObj.transform.localPosition = new Vector3((j-2)*(m_PageWidth/(float)LevelInPage),0,0);
 				//获取脚本并初始化
 				GameLevelButton levelButton = tmpObj.GetComponent<GameLevelButton>();
 				levelButton.init(level);

@@ -22,14 +22,14 @@ public class GameTools {
             MusicControl.instance.StopMusic();
         }
        
-        if (!name.Equals("MainScene"))
+        if (!name.Equals(SceneName.nMain))
         {
             AdsMogoBanner.instance.hideBanner();
         }
 		// Resets timeScale so a paused game doesn't carry the pause into the next scene.
 		Time.timeScale = 1;
 	    LoadingScene.curScene = name;
-        Application.LoadLevel("LoadingScene");
+        Application.LoadLevel(SceneName.nLoading);
 	}
 
 

@@ -87,7 +87,7 @@ public class LevelLayer : MainLayerBase {
 				button.transform.localScale = new Vector3(0.9f,0.9f,0.9f);
 				// Centers five buttons on the page: slot j sits at (j-2) fifths of the width, so
 				// with a width of 1000 the slots are at -400, -200, 0, 200, 400.
-				button.transform.localPosition = new Vector3((j-2)*(m_PageWidth/5f),0,0);
+				button.transform.localPosition = new Vector3((j-2)*(m_PageWidth/(float)LevelInPage),0,0);
 				
 				LevelButton levelButton = button.GetComponent<LevelButton>();
 				

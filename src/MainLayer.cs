@@ -71,9 +71,9 @@ public class MainLayer : MainLayerBase {
 			Transform tempTrans = m_ObjCarModes[i].transform.FindChild("Label Stars");
 			UILabel labelCount = tempTrans.GetComponent<UILabel>();
 			int sum = 0;
-			// Adds stars over the first four game modes and the first ten levels of each; only
+			// Adds stars over all game modes and the first ten levels of each; only
 			// passed levels count.
-			for(int j=0;j<4;j++){
+			for(int j=0;j<(int)GameMode.ModeNUM;j++){
 				for(int k=0;k<10;k++){
 					GameSave.LevelData level = GameSave.instance.getLevelData((GameMode)j,(CarMode)i,k);
 					if(level.nLevelState == GameSave.LevelState.Pass)

@@ -30,7 +30,7 @@ public class MusicControl : MonoBehaviour {
 		_AudioClip[(int)MusicEnum.Menu] = getAudioClip("Audio/Music/Menu");
 	}
 
-	private AudioClip[] _AudioClip = new AudioClip[1];
+	private AudioClip[] _AudioClip = new AudioClip[(int)MusicEnum.Length];
 
 	private AudioSource _MusicSource;
 	private MusicEnum _AudioEnum = MusicEnum.Length;

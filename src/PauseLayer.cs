@@ -115,7 +115,7 @@ public class PauseLayer : GamePopUpBase {
 	private void OnMenu(GameObject obj){
 		UMengMobclick.instance.GameAnalytics_FailLevel(GameConfig.GameMode,GameConfig.CarMode,GameConfig.Level);
 		//菜单
-		GameTools.LoadLevel("MainScene");
+		GameTools.LoadLevel(SceneName.nMain);
 	}
 
 	private void OnLevels(GameObject obj){

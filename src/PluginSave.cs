@@ -22,8 +22,8 @@ public  class PluginSave
     void loadGameData()
     {
 
-        mPluginData.nUMBanner = PlayerPrefs.GetInt("UMBanner", 1);
-        mPluginData.nUMInsert = PlayerPrefs.GetInt("UMInsert", 1);
+        mPluginData.nUMBanner = PlayerPrefs.GetInt(PluginDataKey.nKeyUMBanner, 1);
+        mPluginData.nUMInsert = PlayerPrefs.GetInt(PluginDataKey.nKeyUMInsert, 1);
 
         if (mPluginData.nUMInsert==1) {
             AdsMogoInsert.instance.initInsert();
@@ -39,7 +39,7 @@ public  class PluginSave
         get { return mPluginData.nUMBanner == 1; }
         set {
             mPluginData.nUMBanner = value ? 1 : 0;
-            PlayerPrefs.SetInt("UMBanner", mPluginData.nUMBanner);
+            PlayerPrefs.SetInt(PluginDataKey.nKeyUMBanner, mPluginData.nUMBanner);
             PlayerPrefs.Save();
         }
     }
@@ -50,7 +50,7 @@ public  class PluginSave
         set
         {
             mPluginData.nUMInsert = value ? 1 : 0;
-            PlayerPrefs.SetInt("UMInsert", mPluginData.nUMInsert);
+            PlayerPrefs.SetInt(PluginDataKey.nKeyUMInsert, mPluginData.nUMInsert);
             PlayerPrefs.Save();
         }
     }

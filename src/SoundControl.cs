@@ -23,7 +23,7 @@ public class SoundControl : MonoBehaviour
     }
 
 
-    private static AudioClip[] _AudioClips=new AudioClip[14];
+    private static AudioClip[] _AudioClips=new AudioClip[(int)SoundEnum.Length];
 
     public void PlaySound(SoundEnum _audio)
     {

@@ -111,7 +111,7 @@ public class XQGameRecommendData : MonoBehaviour
 		if (_countTemp == _count) {
 			_isReady = true;
 			Debug.Log ("刷新列表");
-			if (Application.loadedLevelName.Equals ("MainScene")) {
+			if (Application.loadedLevelName.Equals (SceneName.nMain)) {
 				if (MainLayer.instance && MainLayer.instance.IsEnabled) {
 					MainLayer.instance.updateGameRecommend ();
 				}
