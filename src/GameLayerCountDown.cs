@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class GameLayerCountDown : MonoBehaviour {
 
-	// Target seconds per [car mode, level], the basis of stars and score (the real figures are unknown).
+	// Target seconds per [car mode, level], the basis of stars and score: 60 for every level.
 	public static float[,] TIMES = new float[(int)CarMode.ModeNUM, 10]{
 		{60f, 60f, 60f, 60f, 60f, 60f, 60f, 60f, 60f, 60f},
 		{60f, 60f, 60f, 60f, 60f, 60f, 60f, 60f, 60f, 60f},
